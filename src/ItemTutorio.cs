@@ -19,7 +19,7 @@ public class ItemTutorio : MonoBehaviour
                 {
                         yield return new WaitForSeconds(delayTime);
 
-                        if (FindObjectOfType<tutorio>().checkOut)
+                        if (FindObjectOfType<Tutorio>().checkOut)
                         {
                                 // items must not be empty: with a count of zero the modulo throws
                                 // before anything is shown.

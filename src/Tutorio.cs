@@ -13,6 +13,7 @@ public class Tutorio : MonoBehaviour
         public const string ITEM = "Item1";
         private Animator anim;
         public int acount;
+        public bool checkOut;
         public Text textAnimate1;
         public string[] strings;
         public float delayTime = 0f;
