@@ -26,13 +26,12 @@ public class AlienHullHit : MonoBehaviour
             // isHit keeps overlapping contacts from starting another flash until this one ends.
             isHit = true;
 
-            Color redColour = Color.red;
             // Three white/red cycles of 0.1 s each take 0.6 s, ending on white.
             for (int n = 0; n < 3; n++)
             {
                 GetComponent<Renderer>().material.color = Color.white;
                 yield return new WaitForSeconds(.1f);
-                GetComponent<Renderer>().material.color = redColour;
+                GetComponent<Renderer>().material.color = Color.red;
                 yield return new WaitForSeconds(.1f);
             }
             GetComponent<Renderer>().material.color = Color.white;

@@ -366,8 +366,7 @@ public class EndGameUI : SgkSingleton<EndGameUI>
                         if (UIManager.coutAds % 3 != 0)
                         {
 
-                                bool Isadready = AdManager.IsInterstitialAdReady();
-                                if (Isadready)
+                                if (AdManager.IsInterstitialAdReady())
                                 {
                                         AdManager.ShowInterstitialAd();
                                         FirebaseLogger.LogShowFullScreenAds("admdo", "ingame");
@@ -387,8 +386,7 @@ public class EndGameUI : SgkSingleton<EndGameUI>
                         UIManager.coutAds++;
                         if (UIManager.coutAds % 3 != 0)
                         {
-                                bool Isadready = AdManager.IsInterstitialAdReady();
-                                if (Isadready)
+                                if (AdManager.IsInterstitialAdReady())
                                 {
                                         AdManager.ShowInterstitialAd();
                                         FirebaseLogger.LogShowFullScreenAds("admdod", "ingame");
@@ -413,9 +411,7 @@ public class EndGameUI : SgkSingleton<EndGameUI>
         public void WatchAds(int check)
         {
 
-                bool Isadready = AdManager.IsRewardedAdReady();
-
-                if (Isadready)
+                if (AdManager.IsRewardedAdReady())
                 {
                         AdManager.ShowRewardedAd();
                         Shop.instance.check = check;
