@@ -103,14 +103,14 @@ public class EndGameUI : SgkSingleton<EndGameUI>
                         // 0.7 of max. For example, 27 of 30 kills with 42 of 60 HP gives 3. Two
                         // stars need one of these, and one star neither. With zero kills of zero
                         // spawned, the float division yields NaN and the kill test fails.
-                        if (((float)(totalEnemyKill) / (float)totalEnemy >= 0.9f) && ((float)playerHp / (float)playerMaxHp >= 0.7f))
+                        if (((float)totalEnemyKill / totalEnemy >= 0.9f) && ((float)playerHp / playerMaxHp >= 0.7f))
                         {
                                 sosao = 3;
                                 // Only a three-star win earns bonus stars.
                                 TotalStarBonus();
                                 PersistentSingleton<GameData>.Instance.AddStar(totalbonous);
                         }
-                        else if (((float)(totalEnemyKill) / (float)totalEnemy >= 0.9f) || ((float)playerHp / (float)playerMaxHp >= 0.7f))
+                        else if (((float)totalEnemyKill / totalEnemy >= 0.9f) || ((float)playerHp / playerMaxHp >= 0.7f))
                         {
                                 sosao = 2;
                         }
@@ -291,12 +291,12 @@ public class EndGameUI : SgkSingleton<EndGameUI>
                         // the third the kill test, so star 3 can appear without star 2.
                         ShowStarVictory(0);
 
-                        if ((float)playerHp / (float)playerMaxHp >= 0.7f)
+                        if ((float)playerHp / playerMaxHp >= 0.7f)
                         {
                                 ShowStarVictory(1);
                         }
 
-                        if (((float)(totalEnemyKill) / (float)totalEnemy >= 0.9f))
+                        if (((float)totalEnemyKill / totalEnemy >= 0.9f))
                         {
                                 ShowStarVictory(2);
                         }

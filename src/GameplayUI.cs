@@ -44,7 +44,7 @@ public class GameplayUI : SgkSingleton<GameplayUI>
         Invoke("TimeOut", 2.5f);
         QuickAccess.Player.Health.onCurrentHPChange += (hpChange) =>
         {
-            BarHp.fillAmount = (float)QuickAccess.Player.Health.CurrentHP / (float)QuickAccess.Player.Health.maxHP;
+            BarHp.fillAmount = (float)QuickAccess.Player.Health.CurrentHP / QuickAccess.Player.Health.maxHP;
             // Green follows the fill, so the bar is yellow at full HP, orange at half and red near
             // zero.
             Color color = Color.yellow;
