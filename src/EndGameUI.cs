@@ -207,34 +207,34 @@ public class EndGameUI : SgkSingleton<EndGameUI>
         /// </summary>
         void CountTotalStar()
         {
-                int oneStar = Upgrade.totalStars / 100;
-                int twoStar = (Upgrade.totalStars - oneStar * 100) / 10;
-                int treeStar = Upgrade.totalStars - oneStar * 100 - twoStar * 10;
+                int normalStars = Upgrade.totalStars / 100;
+                int hardStars = (Upgrade.totalStars - normalStars * 100) / 10;
+                int crazyStars = Upgrade.totalStars - normalStars * 100 - hardStars * 10;
 
                 if (EventNoel.modePlay == 0)
                 {
-                        if (oneStar <= sosao)
+                        if (normalStars <= sosao)
                         {
-                                oneStar = sosao;
+                                normalStars = sosao;
                         }
                 }
                 else if (EventNoel.modePlay == 1)
                 {
-                        if (twoStar <= sosao)
+                        if (hardStars <= sosao)
                         {
-                                twoStar = sosao;
+                                hardStars = sosao;
                         }
                 }
                 else if (EventNoel.modePlay == 2)
                 {
-                        if (treeStar <= sosao)
+                        if (crazyStars <= sosao)
                         {
-                                treeStar = sosao;
+                                crazyStars = sosao;
                         }
                 }
 
 
-                curStars = oneStar * 100 + twoStar * 10 + treeStar;
+                curStars = normalStars * 100 + hardStars * 10 + crazyStars;
                 LevelsMap.CompleteLevel(Upgrade.openLevel, curStars);
         }
 
