@@ -20,7 +20,7 @@ public class Tutorio : MonoBehaviour
         private int textIndex = 0;
         private int activityIndex = 0;
         public Text textAnimate2;
-        private int ckeck;
+        private int step;
         public Text textAnimate3;
         public Text textAnimate4;
         public Text textAnimate5;
@@ -67,14 +67,14 @@ public class Tutorio : MonoBehaviour
 
                 // Each branch re-applies the full visibility for its step on every frame, so a
                 // step does not depend on what the step before it left shown.
-                if (ckeck == 2)
+                if (step == 2)
                 {
                         textAnimate1.enabled = false;
                         textAnimate2.enabled = true;
                         hand.SetActive(true);
                         anim.SetBool("hand", true);
                 }
-                else if (ckeck == 3)
+                else if (step == 3)
                 {
                         textAnimate1.enabled = false;
                         textAnimate2.enabled = false;
@@ -85,7 +85,7 @@ public class Tutorio : MonoBehaviour
                         muiten1.SetActive(true);
 
                 }
-                else if (ckeck == 4)
+                else if (step == 4)
                 {
                         textAnimate1.enabled = false;
                         textAnimate2.enabled = false;
@@ -97,7 +97,7 @@ public class Tutorio : MonoBehaviour
                         muiten2.SetActive(true);
 
                 }
-                else if (ckeck == 5)
+                else if (step == 5)
                 {
                         textAnimate1.enabled = false;
                         textAnimate2.enabled = false;
@@ -112,7 +112,7 @@ public class Tutorio : MonoBehaviour
                         StartCoroutine(HideItem());
 
                 }
-                else if (ckeck == 6)
+                else if (step == 6)
                 {
                         textAnimate1.enabled = false;
                         textAnimate2.enabled = false;
@@ -125,7 +125,7 @@ public class Tutorio : MonoBehaviour
                         Skill.SetActive(true);
 
                 }
-                else if (ckeck == 7)
+                else if (step == 7)
                 {
                         textAnimate1.enabled = false;
                         textAnimate2.enabled = false;
@@ -193,36 +193,36 @@ public class Tutorio : MonoBehaviour
                 acount++;
                 if (acount == 1)
                 {
-                        ckeck = 1;
+                        step = 1;
                 }
                 else if (acount == 2)
                 {
-                        ckeck = 2;
+                        step = 2;
                 }
                 else if (acount == 3)
                 {
-                        ckeck = 3;
+                        step = 3;
 
                 }
                 else if (acount == 4)
                 {
-                        ckeck = 4;
+                        step = 4;
                 }
                 else if (acount == 5)
                 {
-                        ckeck = 5;
+                        step = 5;
                 }
                 else if (acount == 6)
                 {
-                        ckeck = 6;
+                        step = 6;
                 }
                 else if (acount == 7)
                 {
-                        ckeck = 7;
+                        step = 7;
                 }
                 else if (acount == 8)
                 {
-                        ckeck = 8;
+                        step = 8;
                         SceneManager.LoadScene("Menu");
 
                 }
