@@ -18,7 +18,7 @@ public class Tutorio : MonoBehaviour
         public string[] strings;
         public float delayTime = 0f;
         private int textIndex = 0;
-        private int activityIndex = 0;
+        private int letterCount = 0;
         public Text textAnimate2;
         private int step;
         public Text textAnimate3;
@@ -158,7 +158,7 @@ public class Tutorio : MonoBehaviour
 
         /// <summary>
         /// Typewriter effect: reveals one more character of strings[textIndex] each delayTime. For
-        /// "Move", the text goes "", "M", "Mo", "Mov", "Move". Once activityIndex passes the
+        /// "Move", the text goes "", "M", "Mo", "Mov", "Move". Once letterCount passes the
         /// length, the loop keeps waiting without changing the text.
         /// </summary>
         IEnumerator TextAnimate()
@@ -168,11 +168,11 @@ public class Tutorio : MonoBehaviour
                         yield return new WaitForSeconds(delayTime);
                         // Guards the Substring call, which accepts lengths from 0 up to Length
                         // only.
-                        if (activityIndex > strings[textIndex].Length)
+                        if (letterCount > strings[textIndex].Length)
                                 continue;
 
-                        textAnimate1.text = strings[textIndex].Substring(0, activityIndex);
-                        activityIndex++;
+                        textAnimate1.text = strings[textIndex].Substring(0, letterCount);
+                        letterCount++;
                 }
         }
 
